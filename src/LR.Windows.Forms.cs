@@ -93,9 +93,6 @@ namespace LR.Windows.Forms
 	{
 		private ToolTip m_toolTip = new ToolTip();
 
-		/// <summary>
-		/// Whether the path names a file to be written rather than one that exists
-		/// </summary>
 		public bool SaveFileMode;
 
 		public string Tooltip
