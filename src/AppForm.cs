@@ -98,6 +98,7 @@ namespace Shell.NET.DeleteFilesW
 			// whole run, including one stopped by Abort.
 			StatsForm stats = new StatsForm();
 			stats.ReportStats(engine);
+			stats.Dispose();
 		}
 
 		#region Windows Form Designer generated code
