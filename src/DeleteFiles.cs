@@ -53,10 +53,7 @@ namespace Shell.NET.DeleteFilesW
 
 		protected override int Main()
 		{
-			AppForm appForm;
-			appForm = new AppForm(m_config, this);
-
-			Application.Run(appForm);
+			Application.Run(new AppForm(m_config, this));
 
 			return 0;
 		}
