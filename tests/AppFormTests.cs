@@ -11,7 +11,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs, run through the window as the program joins it; a timer answers each dialog
+/// Runs the program through its window; a timer answers each dialog
 /// </summary>
 public class AppFormTests : IDisposable
 {
